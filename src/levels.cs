@@ -272,7 +272,7 @@ public class levels : MonoBehaviour {
 				MMVibrationManager.Haptic(HapticTypes.MediumImpact);
 			}
 			// Analytics gets the 1-based stage number, one more than the array index.
-			GameObject.Find ("Canvas").GetComponent<gameController>().LogUnlocked_unitEvent(2);
+			LogUnlocked_unitEvent(2);
 
 			gameController.Money =StringMath.Sub(gameController.Money,2000.ToString());
 			// Shows an interstitial only if one is loaded; Update clears the ad flags when it
@@ -296,7 +296,7 @@ public class levels : MonoBehaviour {
 			if(gameController.haptic){
 				MMVibrationManager.Haptic(HapticTypes.MediumImpact);
 			}
-			GameObject.Find ("Canvas").GetComponent<gameController>().LogUnlocked_unitEvent(3);
+			LogUnlocked_unitEvent(3);
 			gameController.Money =StringMath.Sub(gameController.Money,20000.ToString());
 			LevelAd ();
 			if (gameController.stars < 2) {
@@ -315,7 +315,7 @@ public class levels : MonoBehaviour {
 			if(gameController.haptic){
 				MMVibrationManager.Haptic(HapticTypes.MediumImpact);
 			}
-			GameObject.Find ("Canvas").GetComponent<gameController>().LogUnlocked_unitEvent(4);
+			LogUnlocked_unitEvent(4);
 			gameController.Money =StringMath.Sub(gameController.Money,200000.ToString());
 			LevelAd ();
 			if (gameController.stars < 3) {
@@ -336,7 +336,7 @@ public class levels : MonoBehaviour {
 			if(gameController.haptic){
 				MMVibrationManager.Haptic(HapticTypes.MediumImpact);
 			}
-			GameObject.Find ("Canvas").GetComponent<gameController>().LogUnlocked_unitEvent(5);
+			LogUnlocked_unitEvent(5);
 			gameController.Money =StringMath.Sub(gameController.Money,2000000.ToString());
 			LevelAd ();
 			if (gameController.stars < 4) {
@@ -355,7 +355,7 @@ public class levels : MonoBehaviour {
 			if(gameController.haptic){
 				MMVibrationManager.Haptic(HapticTypes.MediumImpact);
 			}
-			GameObject.Find ("Canvas").GetComponent<gameController>().LogUnlocked_unitEvent(6);
+			LogUnlocked_unitEvent(6);
 			gameController.Money =StringMath.Sub(gameController.Money,20000000.ToString());
 			LevelAd ();
 			if (gameController.stars < 5) {
@@ -375,7 +375,7 @@ public class levels : MonoBehaviour {
 			if(gameController.haptic){
 				MMVibrationManager.Haptic(HapticTypes.MediumImpact);
 			}
-			GameObject.Find ("Canvas").GetComponent<gameController>().LogUnlocked_unitEvent(7);
+			LogUnlocked_unitEvent(7);
 			gameController.Money =StringMath.Sub(gameController.Money,200000000.ToString());
 			LevelAd ();
 			if (gameController.stars < 6) {
@@ -394,7 +394,7 @@ public class levels : MonoBehaviour {
 			if(gameController.haptic){
 				MMVibrationManager.Haptic(HapticTypes.MediumImpact);
 			}
-			GameObject.Find ("Canvas").GetComponent<gameController>().LogUnlocked_unitEvent(8);
+			LogUnlocked_unitEvent(8);
 			gameController.Money =StringMath.Sub(gameController.Money,2000000000.ToString());
 			LevelAd ();
 			if (gameController.stars < 7) {
@@ -415,7 +415,7 @@ public class levels : MonoBehaviour {
 			if(gameController.haptic){
 				MMVibrationManager.Haptic(HapticTypes.MediumImpact);
 			}
-			GameObject.Find ("Canvas").GetComponent<gameController>().LogUnlocked_unitEvent(9);
+			LogUnlocked_unitEvent(9);
 			gameController.Money =StringMath.Sub(gameController.Money,20000000000.ToString());
 			LevelAd ();
 			if (gameController.stars < 8) {
@@ -468,7 +468,7 @@ public class levels : MonoBehaviour {
 		gameLevelsEmpty [Stage].SetActive (false);
 		levelsOpen [Stage] = 1;
 		PlayerPrefs.SetInt ("levelsOpen" + Stage, levelsOpen [Stage]);
-		GameObject.Find ("Canvas").GetComponent<gameController>().LogUnlocked_unitEvent(Stage+1);
+		LogUnlocked_unitEvent(Stage+1);
 		if (gameController.stars < Stage) {
 			starPopUp.SetActive (true);
 		}
@@ -493,7 +493,7 @@ public class levels : MonoBehaviour {
 
 		for (int i = 0; i < SpeedBox.Length; i++) {
 			SpeedBox [i] = 0f;
-			PlayerPrefs.SetFloat ("SpeedBox" + i, SpeedBox [i]);
+			PlayerPrefs.SetFloat ("boxSpeed" + i, SpeedBox [i]);
 		}
 
 		for (int i = 0; i < moveSpeed.Length; i++) {
