@@ -3,6 +3,7 @@
 // typed button presses and swipes, one command a line (see README.md).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -13,8 +14,8 @@ using Object = UnityEngine.Object;
 public class Scene
 {
     const float FrameTime = 1f / 30;
-    float truckTime;
-    readonly Dictionary<GameObject, bool> shown = new Dictionary<GameObject, bool>();
+    double truckTime;
+    Dictionary<GameObject, bool> shown = new Dictionary<GameObject, bool>();
     readonly Dictionary<Text, string> labels = new Dictionary<Text, string>();
 
     public static void Main()
@@ -130,10 +131,23 @@ public class Scene
         var words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0)
             return;
+        try
+        {
+            Do(words);
+        }
+        catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+        {
+            Console.WriteLine("Not a command: " + command);
+        }
+        Report();
+    }
+
+    void Do(string[] words)
+    {
         if (words[0] == "wait")
-            Wait(float.Parse(words[1]));
+            Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
         else if (words[0] == "swipe")
-            Swipe(int.Parse(words[1]), float.Parse(words[2]));
+            Swipe(int.Parse(words[1]), float.Parse(words[2], CultureInfo.InvariantCulture));
         else if (words[0] == "pause")
         {
             MonoBehaviour.SendToAll("OnApplicationFocus", false);
@@ -150,7 +164,6 @@ public class Scene
             target.SendMessage(words[1], words.Length > 2 ? int.Parse(words[2]) : null);
         else
             Console.WriteLine("No shown object " + words[0] + " (or no method given)");
-        Report();
     }
 
     void Wait(float seconds)
@@ -170,7 +183,12 @@ public class Scene
 
     void Swipe(int line, float seconds)
     {
-        var handler = GameObject.Find("level0" + line).GetComponent<countController>();
+        var handler = GameObject.Find("level0" + line)?.GetComponent<countController>();
+        if (handler == null)
+        {
+            Console.WriteLine("No shown line " + line);
+            return;
+        }
         handler.OnPointerEnter(new PointerEventData());
         Input.touches = new[] { new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(-20, 0) } };
         Wait(seconds);
@@ -182,17 +200,19 @@ public class Scene
     // Prints each label whose text changed and each object shown or hidden, then a status line.
     void Report()
     {
+        var now = new Dictionary<GameObject, bool>();
         foreach (var go in Object.FindObjectsOfType<GameObject>(true))
         {
             if (shown.TryGetValue(go, out bool was) && was != go.activeSelf)
                 Console.WriteLine((go.activeSelf ? "shown: " : "hidden: ") + go.name);
-            shown[go] = go.activeSelf;
+            now[go] = go.activeSelf;
             var text = go.GetComponent<Text>();
             if (text != null && labels.TryGetValue(text, out string old) && old != text.text)
                 Console.WriteLine(go.name + ": " + text.text);
             if (text != null)
                 labels[text] = text.text;
         }
+        shown = now;
         Console.WriteLine("money " + gameController.Money + " | boxes " + countController.boxes + " | level " +
                           gameController.gameLevelNumber + " | stars " + gameController.stars);
     }

@@ -269,8 +269,11 @@ namespace UnityEngine
     /// variable PLAYERPREFS_FILE, else PlayerPrefs.txt in the working folder.</summary>
     public static class PlayerPrefs
     {
-        static string file = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") ?? "PlayerPrefs.txt";
-        static Dictionary<string, string> values = File.Exists(file)
+        static Dictionary<string, string> loaded;
+        static string file => Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") ?? "PlayerPrefs.txt";
+
+        // Read at first use, as Unity does.
+        static Dictionary<string, string> values => loaded ??= File.Exists(file)
             ? File.ReadLines(file).Select(l => l.Split('\t')).ToDictionary(p => p[0], p => p[1])
             : new Dictionary<string, string>();
 
