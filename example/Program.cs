@@ -64,18 +64,8 @@ public class Scene
             line.objects = new[] { box.gameObject };
             Object.Instantiate(box.gameObject, line.boxInPlace.transform.position, Quaternion.identity).transform.parent = line.boxParent.transform;
             Child("firstBox0" + i, line.boxParent.transform, 150).AddComponent<boxFirst>().levelName = i;
-            var segment = GameObject.Prefab("segment").AddComponent<beltLineMove>();
-            segment.levelName = i;
-            segment.boxParent = Child("belt0" + i, line, 0).name;
-            segment.boxInPlace = Child("beltInPlace0" + i, line, 250);
-            segment.postBox = segment.gameObject;
-            Object.Instantiate(segment.gameObject, segment.boxInPlace.transform.position, Quaternion.identity).transform.parent = GameObject.Find(segment.boxParent).transform;
-            var right = GameObject.Prefab("segment").AddComponent<beltLineMoveRight>();
-            right.levelName = i;
-            right.boxParent = Child("beltRight0" + i, line, 0).name;
-            right.boxInPlace = Child("beltRightInPlace0" + i, line, -250);
-            right.postBox = right.gameObject;
-            Object.Instantiate(right.gameObject, right.boxInPlace.transform.position, Quaternion.identity).transform.parent = GameObject.Find(right.boxParent).transform;
+            Belt(GameObject.Prefab("segment").AddComponent<beltLineMove>(), "belt0" + i, line, 250);
+            Belt(GameObject.Prefab("segment").AddComponent<beltLineMoveRight>(), "beltRight0" + i, line, -250);
             Child("roller0" + i, line, 0).AddComponent<beltCircle>().levelName = i;
             top.gameLevels[i] = line.gameObject;
         }
@@ -87,6 +77,18 @@ public class Scene
     }
 
     static T Add<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
+
+    // A belt of segments under the object named name: the first one in place, each with the
+    // segment prefab that it clones next (beltLineMove and beltLineMoveRight have the same fields).
+    static void Belt(dynamic segment, string name, countController line, float x)
+    {
+        segment.levelName = line.levelName;
+        segment.boxParent = Child(name, line, 0).name;
+        segment.boxInPlace = Child(name + "InPlace", line, x);
+        segment.postBox = segment.gameObject;
+        GameObject first = Object.Instantiate(segment.gameObject, segment.boxInPlace.transform.position, Quaternion.identity);
+        first.transform.parent = GameObject.Find(name).transform;
+    }
 
     static GameObject Child(string name, Component parent, float x)
     {
