@@ -34,15 +34,16 @@ public class GameTests : IDisposable
     public void Dispose() => File.Delete(prefs);
 
     // Runs the commands as typed and returns what the program printed.
-    string Run(params string[] commands)
+    string Run(params string[] commands) => Printed(() => Array.ForEach(commands, scene.Run));
+
+    static string Printed(Action action)
     {
         var console = Console.Out;
         var output = new StringWriter();
         Console.SetOut(output);
         try
         {
-            foreach (var command in commands)
-                scene.Run(command);
+            action();
         }
         finally
         {
@@ -351,12 +352,8 @@ public class GameTests : IDisposable
     [Fact]
     public void MoneyConvertPrintsItsBorderCases()
     {
-        var console = Console.Out;
-        var output = new StringWriter();
-        Console.SetOut(output);
-        typeof(moneyConvert).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-        Console.SetOut(console);
-        Assert.Equal("0 333 3.1K 314.5M 31.5B", string.Join(" ", output.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries)));
+        string output = Printed(() => typeof(moneyConvert).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null));
+        Assert.Equal("0 333 3.1K 314.5M 31.5B", string.Join(" ", output.Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries)));
     }
 
     [Fact]
