@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shortens a non-negative integer string to up to three digits, two decimals and a suffix every
-/// three digits, for example "1234567" becomes "1.23M".
+/// Shortens a non-negative integer string to up to three digits (more past CC), two decimals and a
+/// suffix every three digits, for example "1234567" becomes "1.23M".
 /// </summary>
 public static class ConvertMoney
 {
@@ -15,7 +15,8 @@ public static class ConvertMoney
         {
             if (numberLength >= 24)
             {
-                numConvert = num.Substring(0, 3) + "." + num.Substring(3, 2) + "CC";
+                // CC is the last suffix, so from 24 digits all leading digits stay in front of it.
+                numConvert = num.Substring(0, numberLength - 21) + "." + num.Substring(numberLength - 21, 2) + "CC";
             }
             else if (numberLength >= 23)
             {

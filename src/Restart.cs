@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class Restart : MonoBehaviour
 {
-    public static bool prestige;
+    public static int prestige;
 
     public void ReLoad()
     {
@@ -17,8 +17,8 @@ public class Restart : MonoBehaviour
         GameObject.Find("topLevel").GetComponent<levels>().LevelReset();
         SaveNew();
         tubeUpgradeSave();
-        // Set after the saves so that each countController reloads its values from the fresh data.
-        prestige = true;
+        // Counted after the saves so that each countController reloads its values from the fresh data.
+        prestige++;
         DebugView();
     }
 
@@ -51,7 +51,7 @@ public class Restart : MonoBehaviour
     {
         PlayerPrefs.SetString("Money", "0");
         PlayerPrefs.SetInt("gameLevelNumber", 1);
-        PlayerPrefs.SetInt("enginePrice", engineBuy.priceNumb);
+        gameController.SetLong("enginePrice", engineBuy.priceNumb);
         gameController.SetLong("maxLevel", gameController.maxLevel);
         gameController.SetLong("countLevel", gameController.countLevel);
         PlayerPrefs.SetInt("levelView", gameController.levelView);

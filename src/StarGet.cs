@@ -21,12 +21,12 @@ public class StarGet : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-		// des is indexed by stars, and only slots 0 to 7 are filled, so stars must stay between 0
-		// and 7 for the text and sprite.
-		stageDes.text = des [gameController.stars].ToUpper() +"";
+		// des is indexed by stars, and only slots 0 to 7 are filled, so from the eighth star on the
+		// text and sprite stay on the last one.
+		stageDes.text = des [Mathf.Min(gameController.stars, 7)].ToUpper() +"";
 
 
-		sortersPic.GetComponent<Image> ().sprite = Resources.Load (des[gameController.stars], typeof(Sprite)) as Sprite;
+		sortersPic.GetComponent<Image> ().sprite = Resources.Load (des[Mathf.Min(gameController.stars, 7)], typeof(Sprite)) as Sprite;
     }
 
 	public void GetStar(){

@@ -56,10 +56,11 @@ public class countController : MonoBehaviour, IPointerEnterHandler, IPointerExit
     bool speedUp;
     Vector2 direction;
     float sorterPlayCount;
-    private int priceNumb;
+    private long priceNumb;
     bool helpView;
     public GameObject helpFinger;
     float expTime;
+    int prestigeSeen;
 
     void Start()
     {
@@ -203,12 +204,12 @@ public class countController : MonoBehaviour, IPointerEnterHandler, IPointerExit
                 levels.moveSpeed[levelName] = levels.moveSpeed[levelName] - 1f;
             }
         }
-        // Restart.ReLoad sets this flag. Each line reloads its stored level and cost. Whichever
-        // line runs first clears the flag, so other lines may not see it in that frame.
-        if (Restart.prestige == true)
+        // Restart.ReLoad counts each prestige. Each line reloads its stored level and cost once per
+        // prestige, in its first frame after it, even if it was hidden at the time.
+        if (Restart.prestige != prestigeSeen)
         {
             LoadCount();
-            Restart.prestige = false;
+            prestigeSeen = Restart.prestige;
             // Cost grows linearly with level: updateCost times levelNumb, for example 50 at level
             // 3 costs 150.
             updatePaid = StringMath.Multiply(updateCost, "" + levelNumb);
@@ -244,7 +245,7 @@ public class countController : MonoBehaviour, IPointerEnterHandler, IPointerExit
         helpView = true;
         // A stored price below 1 means no engine has been bought yet, so 20 is used, the same as
         // the starting engine price.
-        priceNumb = PlayerPrefs.GetInt("enginePrice");
+        priceNumb = gameController.GetLong("enginePrice", PlayerPrefs.GetInt("enginePrice"));
         if (priceNumb < 1)
         {
             priceNumb = 20;
@@ -309,7 +310,9 @@ public class countController : MonoBehaviour, IPointerEnterHandler, IPointerExit
         //update window
         levelUpWindow.levelUpCost = updatePaid;
         levelUpWindow.boxesView = levelNumb * boxProduction;
-        levelUpWindow.sortersView = sortersNumber;
+        // Update recounts sortersNumber only in the next frame, so the level just reached adds its
+        // sorter here.
+        levelUpWindow.sortersView = sortersNumber + (levelNumb == 3 || levelNumb == 10 || levelNumb == 20 ? 1 : 0);
         // These are the levels just before a sorter threshold (3, 10, 20), so the window tells the
         // player the next level adds a sorter.
         if (levelNumb == 2 || levelNumb == 9 || levelNumb == 19)

@@ -15,7 +15,7 @@ public class engineBuy : MonoBehaviour
     public Text priceDisable;
     public static int levelName;
     public static int levelNumb;
-    public static int priceNumb = 20;
+    public static long priceNumb = 20;
     public int saveOneEngine;
 
     private void Start()
@@ -25,7 +25,7 @@ public class engineBuy : MonoBehaviour
         // 20.
         if (saveOneEngine > 1)
         {
-            priceNumb = PlayerPrefs.GetInt("enginePrice");
+            priceNumb = gameController.GetLong("enginePrice", PlayerPrefs.GetInt("enginePrice"));
         }
     }
     private void Update()
@@ -54,8 +54,8 @@ public class engineBuy : MonoBehaviour
     {
         //minus money
         gameController.Money = StringMath.Sub(gameController.Money, priceNumb + "");
-        // Each purchase multiplies the shared price by ten, 20, 200, 2000 and so on, so int
-        // overflows after about eight purchases.
+        // Each purchase multiplies the shared price by ten, 20, 200, 2000 and so on, past the int
+        // range from the ninth purchase, so it is a long, saved as a string.
         priceNumb *= 10;
         //активация
         levels.levelEngine[levelName] = 1;
@@ -68,7 +68,7 @@ public class engineBuy : MonoBehaviour
         levels.saveOneLevels = 5;
         enginePopup.SetActive(false);
         //save
-        PlayerPrefs.SetInt("enginePrice", priceNumb);
+        gameController.SetLong("enginePrice", priceNumb);
         PlayerPrefs.SetInt("saveOneEngine", saveOneEngine);
         PlayerPrefs.SetInt("saveOneLevels", levels.saveOneLevels);
         PlayerPrefs.SetString("Money", gameController.Money);

@@ -89,7 +89,7 @@ public class gameController : MonoBehaviour
         PlayerPrefs.SetString(key, value.ToString());
     }
 
-    static long GetLong(string key, long defaultValue)
+    public static long GetLong(string key, long defaultValue)
     {
         return long.Parse(PlayerPrefs.GetString(key, defaultValue.ToString()));
     }

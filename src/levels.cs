@@ -429,7 +429,7 @@ public class levels : MonoBehaviour {
 	{
 		var tutParams = new Dictionary<string, object>();
 		tutParams["productionUnit"] = productionUnit;
-		Facebook.Unity.FB.LogAppEvent ("unlocked_unit",productionUnit,null);
+		Facebook.Unity.FB.LogAppEvent ("unlocked_unit",null,tutParams);
 	}
 
 	//Level Open Ad

@@ -18,6 +18,11 @@ public class moneyConvert : MonoBehaviour
 			mag = (int)Math.Log10 (cash) / 3;
 		}
 		double divider = Math.Pow(10, mag*3);
+		// 999.95 and up would round to "1000.0" of this unit, so the next unit is used.
+		if (cash / divider >= 999.95) {
+			mag++;
+			divider *= 1000;
+		}
 
 		if (cash < 1000) {
 			return (cash / divider).ToString () + suffixes [mag];
@@ -36,6 +41,10 @@ public class moneyConvert : MonoBehaviour
 			mag = (long)Math.Log10 (cash) / 3;
 		}
 		double divider = Math.Pow(10, mag*3);
+		if (cash / divider >= 999.95) {
+			mag++;
+			divider *= 1000;
+		}
 
 		if(cash < 1000){
 			return (cash / divider) + suffixes[mag];

@@ -25,11 +25,17 @@ public class testDev : MonoBehaviour
             result = numbX;
             return;
         }
+        else if (numbX.Length < numbY.Length)
+        {
+            result = "0";
+            return;
+        }
         int numLong = numbY.Length;
 
         int ohchiDu_i = numLong-1;
         int numRes, numR2, numR3;
         string sqA="";
+        result = "";
         string sokaSA = numbX.Substring(0, numLong);
         for (int i = ohchiDu_i; i < numbX.Length; i++)
         {
@@ -40,9 +46,12 @@ public class testDev : MonoBehaviour
             numR2 = numRes * int.Parse(numbY);
             numR3 = int.Parse(sokaSA) - numR2;
             // Brings down the next digit after the remainder. For 961/4: 9/4 gives 2 remainder 1,
-            // so the next partial value is "16".
-            sokaSA = numR3 + (numbX[numLong].ToString());
-            // Stopping at the last index keeps the digit read in range on the final pass.
+            // so the next partial value is "16". The final pass has no digit left to bring down
+            // when the dividend is no longer than the divisor.
+            if (numLong < numbX.Length)
+            {
+                sokaSA = numR3 + (numbX[numLong].ToString());
+            }
             if (numLong+1 < numbX.Length)
             {
                 numLong += 1;
@@ -51,6 +60,10 @@ public class testDev : MonoBehaviour
         }
         // A partial value below the divisor gives a leading zero digit, e.g. 12/4 builds "03".
         result = result.TrimStart(new char[] { '0' });
+        if (result == "")
+        {
+            result = "0";
+        }
         Debug.Log("devide test " + result + " res " + sqA);
     }
 }

@@ -60,8 +60,12 @@ public class tubeUpgrade : MonoBehaviour
         // Speed stops improving after level 50 (see upgradeBuy), so no increase is shown.
         if (gameController.tubeLevel > 50)
         {
-            loadSpeedText.text = "+ 0%";
+            loadSpeedTextAdd.text = "+ 0%";
 
+        }
+        else
+        {
+            loadSpeedTextAdd.text = "+ 2%";
         }
 
         // The buy button is swapped for a disabled copy whenever the price exceeds money;

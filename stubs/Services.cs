@@ -17,7 +17,7 @@ namespace Facebook.Unity
     public static class FB
     {
         public static void LogAppEvent(string logEvent, float? valueToSum = null, Dictionary<string, object> parameters = null) =>
-            Debug.Log("App event " + logEvent + " " + valueToSum);
+            Debug.Log("App event " + logEvent + " " + valueToSum + (parameters == null ? "" : string.Join(" ", parameters)));
     }
 }
 

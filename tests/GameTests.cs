@@ -169,6 +169,14 @@ public class GameTests : IDisposable
         Run("wait 15");
         Assert.Equal(50, levels.moveSpeed[0]);
         Assert.True(countController.boxes > 0);
+        gameController.Money = "30000000000";
+        for (int stage = 2; stage <= 9; stage++)
+            Run("topLevel buyLevel0" + stage);
+        Run("wait 0.1");
+        for (int line = 1; line <= 8; line++)
+            Run("level0" + line + " engineButtonBuy", "engineBuy engineButtonBuy");
+        Run("wait 0.1");
+        Assert.Equal("20.0B", Label("engineBuy.price"));
     }
 
     [Fact]
@@ -217,7 +225,7 @@ public class GameTests : IDisposable
         gameController.Money = "22222222222";
         string output = Run("topLevel buyLevel02");
         Assert.Contains("AppLovin rewarded interstitial shown", output);
-        Assert.Contains("App event unlocked_unit 2", output);
+        Assert.Contains("App event unlocked_unit [productionUnit, 2]", output);
         Assert.Contains("shown: topLevel.starPopUp", output);
         for (int stage = 3; stage <= 9; stage++)
             Run("topLevel buyLevel0" + stage);
@@ -265,6 +273,10 @@ public class GameTests : IDisposable
         Assert.Equal((2, 20), (gameController.stars, gameController.bonus));
         Assert.Equal("MUMMY", Label("StarGet.stageDes"));
         Assert.Equal("MUMMY", Get<Image>("StarGet.sortersPic").sprite.name);
+        for (int star = 3; star <= 8; star++)
+            Run("StarGet GetStar");
+        Run("wait 0.1");
+        Assert.Equal((8, 80, "MONKEY"), (gameController.stars, gameController.bonus, Label("StarGet.stageDes")));
     }
 
     [Fact]
@@ -336,6 +348,18 @@ public class GameTests : IDisposable
     }
 
     [Fact]
+    public void PrestigeAlsoResetsTheCostOfALineHiddenByIt()
+    {
+        Start();
+        gameController.Money = "100000";
+        Run("wait 0.1", "topLevel buyLevel02", "wait 0.1", "level01 levelUpdateShow", "levelUpWindow levelUpButton", "Restart ReLoad",
+            "wait 0.1", "topLevel LevelOpenAd 1", "wait 0.1", "topLevel LevelOpenAd 1", "wait 0.1");
+        gameController.Money = "150";
+        Run("wait 0.1");
+        Assert.NotNull(Shown("level01.arrowUpdate"));
+    }
+
+    [Fact]
     public void RewardedVideoAdRewardsAndTheAdPanelShowsIt()
     {
         Start();
@@ -373,6 +397,10 @@ public class GameTests : IDisposable
     {
         Start();
         Assert.Contains("devide test 240", Run("wait 0.1"));
+        var dev = Get<testDev>("testDev");
+        Assert.Contains("devide test 2 res", Printed(() => dev.Divide("9", "4")));
+        Assert.Contains("devide test 0 res", Printed(() => dev.Divide("3", "4")));
+        dev.Divide("3", "40");
     }
 
     [Fact]
