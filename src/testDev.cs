@@ -8,55 +8,55 @@ public class testDev : MonoBehaviour
         Divide("961", "4");
     }
 
-    public void Divide(string numbX, string numbY)
+    public void Divide(string dividend, string divisor)
     {
-        if (numbX == null || numbY == null)
+        if (dividend == null || divisor == null)
         {
             result = "0";
             return;
         }
-        else if (numbX == numbY)
+        else if (dividend == divisor)
         {
             result = "1";
             return;
         }
-        else if (numbY == "1")
+        else if (divisor == "1")
         {
-            result = numbX;
+            result = dividend;
             return;
         }
-        else if (numbX.Length < numbY.Length)
+        else if (dividend.Length < divisor.Length)
         {
             result = "0";
             return;
         }
-        int numLong = numbY.Length;
+        int nextIndex = divisor.Length;
 
-        int ohchiDu_i = numLong-1;
-        int numRes, numR2, numR3;
-        string sqA="";
+        int startIndex = nextIndex-1;
+        int quotientDigit, product, remainder;
+        string passes="";
         result = "";
-        string sokaSA = numbX.Substring(0, numLong);
-        for (int i = ohchiDu_i; i < numbX.Length; i++)
+        string partial = dividend.Substring(0, nextIndex);
+        for (int i = startIndex; i < dividend.Length; i++)
         {
-            Debug.Log(" sA "+ sokaSA+"; numLong " + numLong);
-            sqA += i;
-            numRes = int.Parse(sokaSA) / int.Parse(numbY);
-            result += numRes;
-            numR2 = numRes * int.Parse(numbY);
-            numR3 = int.Parse(sokaSA) - numR2;
+            Debug.Log(" sA "+ partial+"; numLong " + nextIndex);
+            passes += i;
+            quotientDigit = int.Parse(partial) / int.Parse(divisor);
+            result += quotientDigit;
+            product = quotientDigit * int.Parse(divisor);
+            remainder = int.Parse(partial) - product;
             // Brings down the next digit after the remainder. For 961/4: 9/4 gives 2 remainder 1,
             // so the next partial value is "16". The final pass has no digit left to bring down
             // when the dividend is no longer than the divisor.
-            if (numLong < numbX.Length)
+            if (nextIndex < dividend.Length)
             {
-                sokaSA = numR3 + (numbX[numLong].ToString());
+                partial = remainder + (dividend[nextIndex].ToString());
             }
-            if (numLong+1 < numbX.Length)
+            if (nextIndex+1 < dividend.Length)
             {
-                numLong += 1;
+                nextIndex += 1;
             }
-            Debug.Log("numRes " + numRes +"; numR2 " + numR2 + "; numR3 " + numR3 + "; result " + result);
+            Debug.Log("numRes " + quotientDigit +"; numR2 " + product + "; numR3 " + remainder + "; result " + result);
         }
         // A partial value below the divisor gives a leading zero digit, e.g. 12/4 builds "03".
         result = result.TrimStart(new char[] { '0' });
@@ -64,6 +64,6 @@ public class testDev : MonoBehaviour
         {
             result = "0";
         }
-        Debug.Log("devide test " + result + " res " + sqA);
+        Debug.Log("devide test " + result + " res " + passes);
     }
 }
