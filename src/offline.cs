@@ -94,33 +94,33 @@ public class offline : MonoBehaviour
 
 	void OfflineView(){
 		lastCloseGame = ulong.Parse(PlayerPrefs.GetString ("lastCloseGame"));
-		ulong totalcoins = ((ulong)(DateTime.Now.Ticks  - (long)lastCloseGame)) / TimeSpan.TicksPerSecond;
+		ulong secondsAway = ((ulong)(DateTime.Now.Ticks  - (long)lastCloseGame)) / TimeSpan.TicksPerSecond;
 		Debug.Log ("Last Game open " + Time.fixedTime);
 		// Pays only after more than 600 seconds away, and counts at most 18000 seconds. The rate
 		// per second is 1% of capacity times boxValue. Capacity 10 and boxValue 50 give 5, so an
 		// hour pays 18000 before the bonus.
-		if (totalcoins > 600) {
-			if (totalcoins < 18000) {
-				long chy = (long)(0.01 * gameController.capacity * gameController.boxValue);
-				offlineMoney = StringMath.Multiply (totalcoins + "", chy + "");
+		if (secondsAway > 600) {
+			if (secondsAway < 18000) {
+				long coinsPerSecond = (long)(0.01 * gameController.capacity * gameController.boxValue);
+				offlineMoney = StringMath.Multiply (secondsAway + "", coinsPerSecond + "");
 				// The ad payout doubles the rate before the bonus is added.
-				offlineMoneyAd = StringMath.Multiply (totalcoins + "", (chy * 2) + "");
+				offlineMoneyAd = StringMath.Multiply (secondsAway + "", (coinsPerSecond * 2) + "");
 
 				offlineMoney = StringMath.AddBonus (offlineMoney, gameController.bonus);
 				offlineMoneyAd = StringMath.AddBonus (offlineMoneyAd, gameController.bonus);
 			} else {
-				long chy = (long)(0.01 * gameController.capacity * gameController.boxValue);
-				offlineMoney = StringMath.Multiply (18000 + "", chy + "");
-				offlineMoneyAd = StringMath.Multiply (18000 + "", (chy * 2) + "");
+				long coinsPerSecond = (long)(0.01 * gameController.capacity * gameController.boxValue);
+				offlineMoney = StringMath.Multiply (18000 + "", coinsPerSecond + "");
+				offlineMoneyAd = StringMath.Multiply (18000 + "", (coinsPerSecond * 2) + "");
 				offlineMoney = StringMath.AddBonus (offlineMoney, gameController.bonus);
 				offlineMoneyAd = StringMath.AddBonus (offlineMoneyAd, gameController.bonus);
 			}
 
 
 
-			getMoneyBonus.text= ConvertMoney.Money(offlineMoney).ToString() +"";
-			getMoneyAd.text= ConvertMoney.Money(offlineMoneyAd).ToString() +"";
-			getMoneyAdDisable.text= ConvertMoney.Money(offlineMoneyAd).ToString() +"";
+			getMoneyBonus.text= ConvertMoney.Money(offlineMoney) +"";
+			getMoneyAd.text= ConvertMoney.Money(offlineMoneyAd) +"";
+			getMoneyAdDisable.text= ConvertMoney.Money(offlineMoneyAd) +"";
 			offlinePopup.SetActive (true);
 		}
 	}
