@@ -261,9 +261,7 @@ public class levels : MonoBehaviour {
 	public void buyLevel02(){
 		// Money is a decimal digit string, so the price check and the debit go through StringMath.
 		// Prices rise tenfold per stage, from 2000 here to 20000000000 for stage 09.
-		string m1 = gameController.Money;
-		string m2 = 2000.ToString ();
-		if (StringMath.isBiggerEqual (m1, m2)) {
+		if (StringMath.isBiggerEqual (gameController.Money, 2000.ToString ())) {
 			gameLevels [1].SetActive (true);
 			gameLevelsEmpty [1].SetActive (false);
 			levelsOpen [1] = 1;
@@ -286,9 +284,7 @@ public class levels : MonoBehaviour {
 		}
 	}
 	public void buyLevel03(){
-		string m1 = gameController.Money;
-		string m2 = 20000.ToString ();
-		if (StringMath.isBiggerEqual (m1, m2)) {
+		if (StringMath.isBiggerEqual (gameController.Money, 20000.ToString ())) {
 			gameLevels [2].SetActive (true);
 			gameLevelsEmpty [2].SetActive (false);
 			levelsOpen [2] = 1;
@@ -305,9 +301,7 @@ public class levels : MonoBehaviour {
 		}
 	}
 	public void buyLevel04(){
-		string m1 = gameController.Money;
-		string m2 = 200000.ToString ();
-		if (StringMath.isBiggerEqual (m1, m2)) {
+		if (StringMath.isBiggerEqual (gameController.Money, 200000.ToString ())) {
 			gameLevels [3].SetActive (true);
 			gameLevelsEmpty [3].SetActive (false);
 			levelsOpen [3] = 1;
@@ -326,9 +320,7 @@ public class levels : MonoBehaviour {
 
 
 	public void buyLevel05(){
-		string m1 = gameController.Money;
-		string m2 = 2000000.ToString ();
-		if (StringMath.isBiggerEqual (m1, m2)) {
+		if (StringMath.isBiggerEqual (gameController.Money, 2000000.ToString ())) {
 			gameLevels [4].SetActive (true);
 			gameLevelsEmpty [4].SetActive (false);
 			levelsOpen [4] = 1;
@@ -345,9 +337,7 @@ public class levels : MonoBehaviour {
 		}
 	}
 	public void buyLevel06(){
-		string m1 = gameController.Money;
-		string m2 = 20000000.ToString ();
-		if (StringMath.isBiggerEqual (m1, m2)) {
+		if (StringMath.isBiggerEqual (gameController.Money, 20000000.ToString ())) {
 			gameLevels [5].SetActive (true);
 			gameLevelsEmpty [5].SetActive (false);
 			levelsOpen [5] = 1;
@@ -365,9 +355,7 @@ public class levels : MonoBehaviour {
 	}
 
 	public void buyLevel07(){
-		string m1 = gameController.Money;
-		string m2 = 200000000.ToString ();
-		if (StringMath.isBiggerEqual (m1, m2)) {
+		if (StringMath.isBiggerEqual (gameController.Money, 200000000.ToString ())) {
 			gameLevels [6].SetActive (true);
 			gameLevelsEmpty [6].SetActive (false);
 			levelsOpen [6] = 1;
@@ -384,9 +372,7 @@ public class levels : MonoBehaviour {
 		}
 	}
 	public void buyLevel08(){
-		string m1 = gameController.Money;
-		string m2 = 2000000000.ToString ();
-		if (StringMath.isBiggerEqual (m1, m2)) {
+		if (StringMath.isBiggerEqual (gameController.Money, 2000000000.ToString ())) {
 			gameLevels [7].SetActive (true);
 			gameLevelsEmpty [7].SetActive (false);
 			levelsOpen [7] = 1;
@@ -403,11 +389,9 @@ public class levels : MonoBehaviour {
 		}
 	}
 	public void buyLevel09(){
-		string m1 = gameController.Money;
 		// This price is beyond the int range, so the literal is a long; ToString still gives the
 		// plain digits StringMath expects.
-		string m2 = 20000000000.ToString ();
-		if (StringMath.isBiggerEqual (m1, m2)) {
+		if (StringMath.isBiggerEqual (gameController.Money, 20000000000.ToString ())) {
 			gameLevels [8].SetActive (true);
 			gameLevelsEmpty [8].SetActive (false);
 			levelsOpen [8] = 1;
