@@ -228,7 +228,7 @@ public class countController : MonoBehaviour, IPointerEnterHandler, IPointerExit
     {
         // Spawns the box chosen beforehand, then picks the next one at random, so the box shown
         // next is already known.
-        GameObject g = Instantiate(box, boxInPlace.transform.position, Quaternion.identity) as GameObject;
+        GameObject g = Instantiate(box, boxInPlace.transform.position, Quaternion.identity);
         g.transform.parent = boxParent.transform;
         g.transform.localScale = new Vector3(1, 1, 1);
         view = UnityEngine.Random.Range(0, objects.Length);

@@ -145,7 +145,7 @@ public class tubeUpgrade : MonoBehaviour
         else if (gameController.tubeLevel >= 5 && gameController.tubeLevel < 15)
         {
             // Integer division happens before rounding; e.g. 9/2 = 4, plus level 6 gives 10.
-            nextCapacity = (int)Mathf.RoundToInt(nextCapacity / 2) + gameController.tubeLevel;
+            nextCapacity = Mathf.RoundToInt(nextCapacity / 2) + gameController.tubeLevel;
         }
 
         else
