@@ -110,7 +110,7 @@ public class AdManager : MonoBehaviour {
     }
 
 
-    #region Hedlers
+    #region Handlers
 
     public void HandleRewardBasedVideoLoaded(object sender, EventArgs args)
     {
